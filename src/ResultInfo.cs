@@ -92,7 +92,7 @@ namespace LandeTor {
         }
 
         /// <summary>
-        /// Stored as text in the form "yyyy-MM-dd hh:mm:ss", using the 12-hour clock.
+        /// Stored as text in the form "yyyy-MM-dd HH:mm:ss", using the 24-hour clock.
         /// </summary>
         public string Timestamp {
             get { return timestamp; }

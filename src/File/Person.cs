@@ -32,7 +32,7 @@ namespace LandeTor.File
                 return;
             }
             this.name = person.Name;
-            this.civicNumber = person.Name;
+            this.civicNumber = person.CivicNumber;
         }
         
         #endregion
