@@ -496,8 +496,7 @@ namespace LandeTor {
                 this.resultInfo.UserMessage = progressStatus;
                 this.resultInfo.Message = "";
                 this.resultInfo.TechnicalMessage = "";
-                // "hh" is the 12-hour clock with no AM/PM marker, so 14:05 is written as 02:05.
-                this.resultInfo.Timestamp = DateTime.Now.ToString("yyyy-MM-dd hh:mm:ss");
+                this.resultInfo.Timestamp = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss");
                 this.resultInfo.SessionId = " ";
 
                 this.resultInfo.IsOk = false;
@@ -554,7 +553,7 @@ namespace LandeTor {
                     resultInfo.TechnicalMessage += errorMessage.DetailedMessage;
                     resultInfo.UserMessage = errorMessage.UserMessage;
                     resultInfo.SessionId = relatededSessionID;
-                    resultInfo.Timestamp = DateTime.Now.ToString("yyyy-MM-dd hh:mm:ss");
+                    resultInfo.Timestamp = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss");
 
                     //Not possible to Fetch ResponseContext if user is logged out
                     log.Trace("User timeout, need to login again");
@@ -602,7 +601,7 @@ namespace LandeTor {
                     resultInfo.SessionId = relatededSessionID;
                 }
 
-                resultInfo.Timestamp = response.Timestamp.ToString("yyyy-MM-dd hh:mm:ss");
+                resultInfo.Timestamp = response.Timestamp.ToString("yyyy-MM-dd HH:mm:ss");
                 // A pending progress status from a non-final wait takes priority over the fault
                 // text for the user message.
                 if (progressStatus.Length > 0)
