@@ -1,4 +1,4 @@
-using BgLink2APIInternal;
+using BgLinkService = BgLink2APIInternal.BgLinkService;
 using LandeTor.UserRights;
 using System;
 using System.Runtime.InteropServices;
