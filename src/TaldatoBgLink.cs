@@ -125,13 +125,14 @@ namespace LandeTor {
 
         /// <summary>
         /// Only the Mobile flow shows the dialog. A fresh instance is created each time so a
-        /// previously hidden form is not reused, and it is hooked to the same cancel handler as the
-        /// one built in Init.
+        /// previously hidden form is not reused; the previous one is disposed, and the new one is
+        /// hooked to the same cancel handler as the one built in Init.
         /// </summary>
         private void client_ShowBankIDStatusDialog(object sender, EventArgs e)
         {
             if (bankIdType == BankIdType.Mobile)
             {
+                bankIDStatusDialog.Dispose();
                 bankIDStatusDialog = new BankIdStatusDialog();
                 bankIDStatusDialog.CancelOperationEvent += new EventHandler(bankIdStatusDialog_Cancel);
 
@@ -215,6 +216,7 @@ namespace LandeTor {
                 resultInfo.IsOk = false;
                 resultInfo.UserCanceled = true;
             }
+            bankIdTypeDialog.Dispose();
         }
 
         /// <summary>
@@ -332,8 +334,8 @@ namespace LandeTor {
         }
 
         /// <summary>
-        /// An id that is not numeric or does not fit in a long returns silently. No service call is
-        /// made and resultInfo keeps the previous call's state.
+        /// An id that is not numeric or does not fit in a long makes no service call, and the result
+        /// is not ok.
         /// </summary>
         public void SignFile(string fileID) {
             long dFileId = 0;
@@ -345,11 +347,15 @@ namespace LandeTor {
             catch (FormatException e)
             {
                 log.Trace("Formatexception: " + e.Message + "\n\n" + e.StackTrace);
+                resultInfo = new ResultInfo();
+                resultInfo.IsOk = false;
                 return;
             }
             catch (OverflowException e)
             {
                 log.Trace("Overflowexception: " + e.Message + "\n\n" + e.StackTrace);
+                resultInfo = new ResultInfo();
+                resultInfo.IsOk = false;
                 return;
             }
 
@@ -411,14 +417,19 @@ namespace LandeTor {
                 try
                 {
                     w.Write(blob);
+                    w.Flush();
                 }
                 catch (System.IO.IOException ex)
                 {
                     log.Trace("TaldatoBgLink::GetFile() - IOException e: " + ex.StackTrace);
+                    resultInfo.IsOk = false;
+                    resultInfo.TechnicalMessage = ex.Message;
                 }
                 catch (Exception ex)
                 {
                     log.Trace("TaldatoBgLink::GetFile() - Exception e: " + ex.StackTrace);
+                    resultInfo.IsOk = false;
+                    resultInfo.TechnicalMessage = ex.Message;
                 }
                 finally
                 {
@@ -489,7 +500,7 @@ namespace LandeTor {
             if (status.Contains("NO_CLIENT") || status.Contains("STARTED") || status.Contains("UNKNOWN"))
             {
                 progressStatus = status.Replace('.', '_');
-                progressStatus = rm.GetString(progressStatus);
+                progressStatus = rm.GetString(progressStatus) ?? "";
 
                 this.resultInfo.ErrorCode = status;
                 this.resultInfo.Contact = "";
@@ -585,7 +596,7 @@ namespace LandeTor {
                     for (int i = 0; i < response.Fault.SubFaultBag.Count; i++) {
                         SubFaultType faultType = response.Fault.SubFaultBag[i];
                         log.Trace(String.Format("SubFault - errorcode: {0}", faultType.ErrorCode));
-                        for (int k = 0; k < faultType.PropertyBag.Count; k++) {
+                        for (int k = 0; faultType.PropertyBag != null && k < faultType.PropertyBag.Count; k++) {
                             log.Trace(String.Format("Key: {0}, value: {1}", faultType.PropertyBag[k].Key, faultType.PropertyBag[k].Value));
                         }
                     }
@@ -671,7 +682,7 @@ namespace LandeTor {
         }
 
         private String CreateErrorMessageFromErrorCodeAndPropertyBag(String errorCode, PropertyBagType propertyBag) {
-            String res = rm.GetString(errorCode);
+            String res = rm.GetString(errorCode) ?? "";
 
             return CreateErrorMessageFromResourceString(res, propertyBag);
         }
@@ -682,7 +693,7 @@ namespace LandeTor {
         /// </summary>
         private String CreateErrorMessageFromResourceString(String resourceString, PropertyBagType propertyBag) {
             String res = resourceString;
-            if (res.Contains("{")) { 
+            if (res.Contains("{") && propertyBag != null) { 
                 foreach (FaultProperty property in propertyBag){
                     if(resourceString.Contains("{" + property.Key.ToLower() + "}")){
                         res = res.Replace("{" + property.Key.ToLower() + "}", property.Value) + "\n";
@@ -707,6 +718,10 @@ namespace LandeTor {
             if (this.userRights == null)
             {
                 this.userRights = this.UserRights();
+                if (this.userRights == null)
+                {
+                    return false;
+                }
             }
 
             foreach (LandeTor.UserRights.Role role in userRights.Roles)
@@ -748,6 +763,10 @@ namespace LandeTor {
             if (this.userRights == null)
             {
                 this.userRights = this.UserRights();
+                if (this.userRights == null)
+                {
+                    return "";
+                }
             }
 
             foreach (LandeTor.UserRights.Role role in userRights.Roles)
@@ -788,6 +807,10 @@ namespace LandeTor {
             if (this.userRights == null)
             {
                 this.userRights = this.UserRights();
+                if (this.userRights == null)
+                {
+                    return false;
+                }
             }
 
             foreach (LandeTor.UserRights.Role role in userRights.Roles)

@@ -13,6 +13,11 @@ namespace LandeTor.Tests
         public void User_rights_and_the_service_bureau_lookups()
         {
             Session session = new Session();
+            // Before logon the rights can't be fetched: the lookups answer no, and ResultInfo why.
+            Assert.False(session.BgLink.IsServiceBureau("1", "LB", "7654321"));
+            Assert.Equal("BgLinkErr_InvalidSessionId", session.Result.ErrorCode);
+            Assert.Equal("", session.BgLink.GetServiceBureauNumber("1", "LB", "7654321"));
+            Assert.False(session.BgLink.IsServiceBureauAttest("1", "LB", "7654321", "6666-6666"));
             session.LogOn();
 
             // These fetch the user rights themselves while none are cached.
@@ -116,6 +121,12 @@ namespace LandeTor.Tests
             session.BgLink.GetFile("1", target);
             Assert.True(session.Result.IsOk);
             Assert.Equal(System.IO.File.ReadAllBytes(Path.Combine(session.Store, "Files", "1")), System.IO.File.ReadAllBytes(target));
+
+            // A write that the disk refuses is a failed call. The file is larger than the stream's
+            // buffer, so the write reaches the disk at once.
+            System.IO.File.WriteAllBytes(Path.Combine(session.Store, "Files", "1"), new byte[100000]);
+            session.BgLink.GetFile("1", "/dev/full");
+            Assert.False(session.Result.IsOk);
         }
 
         [Fact]
@@ -199,9 +210,9 @@ namespace LandeTor.Tests
 
             session.BgLink.SignFile("42");
             Assert.Equal("The file does not exist", session.Result.UserMessage);
-            IResultInfo notFound = session.Result;
             session.BgLink.SignFile("no number");
-            Assert.Same(notFound, session.Result);
+            Assert.False(session.Result.IsOk);
+            Assert.Equal("", session.Result.ErrorCode);
         }
 
         [Fact]
