@@ -732,7 +732,7 @@ namespace LandeTor {
                     {
                         if (product.ID == productId)
                         {
-                            foreach (LandeTor.UserRights.Customer customer in product.Customers)
+                            foreach (LandeTor.UserRights.Customer customer in product.Customers ?? new ICustomer[0])
                             {
                                 if (customerNr == customer.ID)
                                 {
@@ -777,7 +777,7 @@ namespace LandeTor {
                     {
                         if (product.ID == productId)
                         {
-                            foreach (LandeTor.UserRights.Customer customer in product.Customers)
+                            foreach (LandeTor.UserRights.Customer customer in product.Customers ?? new ICustomer[0])
                             {
                                 if (customerNr == customer.ID)
                                 {
@@ -821,7 +821,7 @@ namespace LandeTor {
                     {
                         if (product.ID == productId)
                         {
-                            foreach (LandeTor.UserRights.Customer customer in product.Customers)
+                            foreach (LandeTor.UserRights.Customer customer in product.Customers ?? new ICustomer[0])
                             {
                                 if (customer.ID == customerNr)
                                 {

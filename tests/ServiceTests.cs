@@ -23,6 +23,7 @@ namespace LandeTor.Tests
             // These fetch the user rights themselves while none are cached.
             Assert.False(session.BgLink.IsServiceBureau("1", "LB", "1234567"));
             Assert.True(session.BgLink.IsServiceBureau("1", "LB", "7654321"));
+            // The service sends KI with no customers.
             Assert.False(session.BgLink.IsServiceBureau("1", "KI", "7654321"));
             Assert.Equal("", session.BgLink.GetServiceBureauNumber("1", "LB", "1234567"));
             Assert.Equal("7654321", session.BgLink.GetServiceBureauNumber("1", "LB", "7654321"));
