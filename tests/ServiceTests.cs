@@ -13,7 +13,7 @@ namespace LandeTor.Tests
         public void User_rights_and_the_service_bureau_lookups()
         {
             Session session = new Session();
-            // Before logon the rights can't be fetched: the lookups answer no, and ResultInfo why.
+            // Before logon the rights can't be fetched: the lookups answer no, ResultInfo says why.
             Assert.False(session.BgLink.IsServiceBureau("1", "LB", "7654321"));
             Assert.Equal("BgLinkErr_InvalidSessionId", session.Result.ErrorCode);
             Assert.Equal("", session.BgLink.GetServiceBureauNumber("1", "LB", "7654321"));
@@ -124,7 +124,7 @@ namespace LandeTor.Tests
             Assert.Equal(System.IO.File.ReadAllBytes(Path.Combine(session.Store, "Files", "1")), System.IO.File.ReadAllBytes(target));
 
             // A write that the disk refuses is a failed call. The file is larger than the stream's
-            // buffer, so the write reaches the disk at once.
+            // buffer, so it goes to the disk at once and Close has nothing left to write.
             System.IO.File.WriteAllBytes(Path.Combine(session.Store, "Files", "1"), new byte[100000]);
             session.BgLink.GetFile("1", "/dev/full");
             Assert.False(session.Result.IsOk);
