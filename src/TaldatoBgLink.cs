@@ -36,7 +36,7 @@ namespace LandeTor {
 
         private BankIdType bankIdType = BankIdType.BankID;
 
-        private string relatededSessionID;
+        private string relatedSessionID;
 
         private string locale;
 
@@ -544,7 +544,7 @@ namespace LandeTor {
 
             if (response.StatusCode == StatusCodeType.ACK)
             {
-                relatededSessionID = response.RelatedSessionId.ToString();
+                relatedSessionID = response.RelatedSessionId.ToString();
             }
 
             //Check for errors in server response
@@ -563,7 +563,7 @@ namespace LandeTor {
                     resultInfo.Contact = errorMessage.GetContactInfo();
                     resultInfo.TechnicalMessage += errorMessage.DetailedMessage;
                     resultInfo.UserMessage = errorMessage.UserMessage;
-                    resultInfo.SessionId = relatededSessionID;
+                    resultInfo.SessionId = relatedSessionID;
                     resultInfo.Timestamp = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss");
 
                     //Not possible to Fetch ResponseContext if user is logged out
@@ -609,7 +609,7 @@ namespace LandeTor {
                 }
                 else
                 {
-                    resultInfo.SessionId = relatededSessionID;
+                    resultInfo.SessionId = relatedSessionID;
                 }
 
                 resultInfo.Timestamp = response.Timestamp.ToString("yyyy-MM-dd HH:mm:ss");
