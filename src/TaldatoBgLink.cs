@@ -338,11 +338,11 @@ namespace LandeTor {
         /// is not ok.
         /// </summary>
         public void SignFile(string fileID) {
-            long dFileId = 0;
+            long id = 0;
 
             try
             {
-                dFileId = Convert.ToInt64(fileID);
+                id = Convert.ToInt64(fileID);
             }
             catch (FormatException e)
             {
@@ -359,7 +359,7 @@ namespace LandeTor {
                 return;
             }
 
-            SignFileResponse response = client.SignFile(dFileId);
+            SignFileResponse response = client.SignFile(id);
             TranslateResponseContextToResultInfo(response.Context);
         }
 
