@@ -225,7 +225,7 @@ namespace LandeTor {
         /// </summary>
         public void WaitForLogonToComplete() {
 
-            bankIDStatusDialog.SetCancelButtonAsVisibile();
+            bankIDStatusDialog.SetCancelButtonAsVisible();
 
             CollectLogonResponse response = client.WaitForLogonToComplete();
             TranslateResponseContextToResultInfo(response.Context);

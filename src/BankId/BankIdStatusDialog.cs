@@ -42,7 +42,7 @@ namespace LandeTor.BankId
             picQrCode.Image = qrCode;
         }
 
-        public void SetCancelButtonAsVisibile()
+        public void SetCancelButtonAsVisible()
         {
             btnCancel.Visible = true;
         }
