@@ -527,7 +527,7 @@ namespace LandeTor {
 
         public IErrorMessageDialog GetErrorDialog() {
             ErrorMessageDialog errorMessageDialog = new ErrorMessageDialog();
-            ((IErrorMessageDialog)errorMessageDialog).Init(resultInfo.SessionId, resultInfo.Timestamp, resultInfo.Contact, resultInfo.UserMessage, resultInfo.TechnicalMessage);
+            errorMessageDialog.Init(resultInfo.SessionId, resultInfo.Timestamp, resultInfo.Contact, resultInfo.UserMessage, resultInfo.TechnicalMessage);
             return errorMessageDialog;
         }
 

@@ -48,7 +48,7 @@ namespace LandeTor.Error
             InitializeComponent();
             // 160 is the collapsed height; the details toggle switches between 160 and 280.
             base.Height = 160;
-            picWarningIcon.Image = (Image)SystemIcons.Warning.ToBitmap();
+            picWarningIcon.Image = SystemIcons.Warning.ToBitmap();
             btnOk.Focus();
             lblShowDetailed.Text = rm.GetString("ErrorDialog_ShowDetailed");
             grpTechnicalMessage.Text = rm.GetString("ErrorDialog_TechnicalMessage");
