@@ -143,8 +143,7 @@ namespace LandeTor.File
         /// </summary>
         public ISignatureInfo GetSignerAt(long index)
         {
-            ISignatureInfo signatureInfoAt = this.signersInfo[index];
-            return signatureInfoAt;
+            return this.signersInfo[index];
         }
 
         public long NrOfFileSummaryRows 
