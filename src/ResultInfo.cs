@@ -44,7 +44,7 @@ namespace LandeTor {
 
         #endregion
 
-        #region IPropertyInfo members
+        #region IResultInfo members
 
         /// <summary>
         /// Property is set by API when a service call has been executed
